@@ -1,0 +1,51 @@
+using UnityEngine;
+
+[RequireComponent(typeof (CarController))]
+public class CarUserControlCustom : MonoBehaviour
+{
+    private MotorControl car; // the car controller we want to use
+
+    public GUITexture gasButton;
+
+    [HideInInspector]
+    public float accelerator = 0;
+    [HideInInspector]
+    public float sideSteer = 0;
+
+    private void Awake()
+    {
+        // get the car controller
+        car = GetComponent<MotorControl>();
+    }
+
+    private void FixedUpdate()
+    {
+        // pass the input to the car!
+        sideSteer = Input.acceleration.x;
+        if (Input.touchCount > 0)
+        {
+            foreach (Touch touch in Input.touches)
+            {
+                // Only a held, stationary touch on the gas button gives full throttle. If touches
+                // exist but none hold it, accelerator keeps its last value.
+                if (touch.phase == TouchPhase.Stationary && gasButton.HitTest(touch.position))
+                {
+                    accelerator = 1.0f;
+                    break;
+                }
+            }
+        }
+        else if (car.speed > 1)
+        {
+            // With no touch, a small negative input lets the car coast down while speed is above
+            // 1.
+            accelerator = -0.01f;
+        }
+        else
+        {
+            accelerator = 0.0f;
+        }
+
+        car.Move(sideSteer, accelerator);
+    }
+}
