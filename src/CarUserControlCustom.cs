@@ -3,7 +3,7 @@ using UnityEngine;
 [RequireComponent(typeof (CarController))]
 public class CarUserControlCustom : MonoBehaviour
 {
-    private MotorControl car; // the car controller we want to use
+    private CarController car; // the car controller we want to use
 
     public GUITexture gasButton;
 
@@ -15,7 +15,7 @@ public class CarUserControlCustom : MonoBehaviour
     private void Awake()
     {
         // get the car controller
-        car = GetComponent<MotorControl>();
+        car = GetComponent<CarController>();
     }
 
     private void FixedUpdate()
@@ -35,7 +35,7 @@ public class CarUserControlCustom : MonoBehaviour
                 }
             }
         }
-        else if (car.speed > 1)
+        else if (car.CurrentSpeed > 1)
         {
             // With no touch, a small negative input lets the car coast down while speed is above
             // 1.
