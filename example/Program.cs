@@ -64,14 +64,14 @@ public static class Program
 		string Arg(string key) => words.FirstOrDefault(w => w.StartsWith(key + "="))?.Substring(key.Length + 1);
 		Vector2? Point(string key) => Arg(key)?.Split(',') is string[] p ? new Vector2(float.Parse(p[0]), float.Parse(p[1])) : null;
 		Input.acceleration = new Vector3(float.Parse(Arg("tilt") ?? "0"), 0, 0);
-		var loaded = "";
+		var (loaded, touch) = ("", Point("touch"));
 		for (int frame = 0; frame < int.Parse(words[0]); frame++)
 		{
-			Input.touches = Point("touch") is Vector2 touch
-				? new[] { new Touch { position = touch, phase = frame == 0 ? TouchPhase.Began : TouchPhase.Stationary } }
+			Input.touches = touch is Vector2 held
+				? new[] { new Touch { position = held, phase = frame == 0 ? TouchPhase.Began : TouchPhase.Stationary } }
 				: new Touch[0];
 			GUI.tap = frame == 0 ? Point("tap") : null;
-			Input.key = frame == 0 && Arg("key") != null ? Enum.Parse<KeyCode>(Arg("key")) : null;
+			Input.key = frame == 0 && Arg("key") is string key ? Enum.Parse<KeyCode>(key) : null;
 			GUI.drawn.Clear();
 			Send(Time.timeScale > 0 ? "FixedUpdate" : "", "Update", "OnGUI"); // no FixedUpdate while paused
 			if (level != null)
