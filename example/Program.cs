@@ -9,6 +9,7 @@ public static class Program
 	public static GameObject car, cam;
 	static GameObject[] scene;
 	static string level; // the level that the game asked for this frame
+	static Vector2? held; // the touch of the line before
 
 	public static void Main()
 	{
@@ -67,8 +68,8 @@ public static class Program
 		var (loaded, touch) = ("", Point("touch"));
 		for (int frame = 0; frame < int.Parse(words[0]); frame++)
 		{
-			Input.touches = touch is Vector2 held
-				? new[] { new Touch { position = held, phase = frame == 0 ? TouchPhase.Began : TouchPhase.Stationary } }
+			Input.touches = touch is Vector2 at
+				? new[] { new Touch { position = at, phase = frame > 0 || Equals(held, touch) ? TouchPhase.Stationary : held == null ? TouchPhase.Began : TouchPhase.Moved } }
 				: new Touch[0];
 			GUI.tap = frame == 0 ? Point("tap") : null;
 			Input.key = frame == 0 && Arg("key") is string key ? Enum.Parse<KeyCode>(key) : null;
@@ -80,6 +81,7 @@ public static class Program
 				level = null;
 				Build();
 			}
+			held = touch;
 		}
 		return loaded + string.Join(" | ", GUI.drawn) + " | car " + car.transform.position + " | camera " + cam.transform.position
 			+ " fov " + cam.GetComponent<Camera>().fieldOfView + " | volume " + AudioListener.volume + " | timeScale " + Time.timeScale;

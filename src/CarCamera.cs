@@ -70,6 +70,15 @@ public class CarCamera : MonoBehaviour {
 		pauseTexture = pauseTextureOn;
 	}    
 
+	// Score rises once per fixed time step while the gas is held, so not while paused.
+	void FixedUpdate()
+	{
+		if (carScript.AccelInput > 0.8f)
+		{
+			Score++;
+		}
+	}
+
 	void Update()
 	{
 		// Make the camera field of view increase from 60-75 as the car's
@@ -155,13 +164,6 @@ public class CarCamera : MonoBehaviour {
 		// substitute matrix - only scale is altered from standard
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 		
-		// Score rises once per OnGUI call, and Unity calls it several times a frame, so the score
-		// depends on frame rate.
-		if (carScript.AccelInput > 0.8f)
-		{
-			Score++;
-		}
-		
 		if (GUI.Button(new Rect(500,20,340,80), restart, ""))
 		{
 			Application.LoadLevel("GamePlay");
@@ -204,7 +206,7 @@ public class CarCamera : MonoBehaviour {
 			}
 		}
 		
-		if (GUI.Button(new Rect(1100,20,200,198), CameraTx, ""))
+		if (GUI.Button(new Rect(150,20,200,198), CameraTx, ""))
 		{
 			Switch ++;
 			if(Switch > cameraSwitchView.Length)

@@ -24,11 +24,11 @@ public class CarUserControlCustom : MonoBehaviour
         sideSteer = Input.acceleration.x;
         if (Input.touchCount > 0)
         {
+            accelerator = 0.0f;
             foreach (Touch touch in Input.touches)
             {
-                // Only a held, stationary touch on the gas button gives full throttle. If touches
-                // exist but none hold it, accelerator keeps its last value.
-                if (touch.phase == TouchPhase.Stationary && gasButton.HitTest(touch.position))
+                // Only a touch held (still or sliding) on the gas button gives full throttle.
+                if ((touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved) && gasButton.HitTest(touch.position))
                 {
                     accelerator = 1.0f;
                     break;

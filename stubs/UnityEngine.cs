@@ -117,7 +117,7 @@ namespace UnityEngine
 			return current + currentVelocity * Time.deltaTime;
 		}
 	}
-	public enum TouchPhase { Began, Stationary }
+	public enum TouchPhase { Began, Moved, Stationary }
 	public enum KeyCode { C, R }
 	public struct Touch { public Vector2 position; public TouchPhase phase; }
 	public static class Input

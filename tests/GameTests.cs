@@ -15,8 +15,10 @@ public class GameTests
 	public void TiltSteersGasSpeedsUpAndWithNoTouchTheCarCoastsDown()
 	{
 		Program.Run("100 tilt=0.5" + gas);
-		float speed = car.CurrentSpeed;
 		Assert.True(car.transform.eulerAngles.y > 5 && car.transform.position.z > 10);
+		Assert.Contains("Throttle: 100%", Program.Run("1" + gas.Replace("1800", "1810")));
+		Assert.Contains("Throttle: 0%", Program.Run("1 touch=100,1000"));
+		float speed = car.CurrentSpeed;
 		Program.Run("50");
 		Assert.InRange(car.CurrentSpeed, 1, speed - 0.1f);
 	}
@@ -54,7 +56,7 @@ public class GameTests
 	public void CKeyAndCameraButtonStepThroughTheViewsAndBack()
 	{
 		Assert.Contains("camera (0.0, 40.0, 0.0)", Program.Run("1 key=C"));
-		Assert.Contains("camera (20.0, 2.0, 0.0)", Program.Run("2 tap=2400,200"));
+		Assert.Contains("camera (20.0, 2.0, 0.0)", Program.Run("2 tap=400,200"));
 		Assert.Contains("camera (0.0, 6.1, -3.0)", Program.Run("100 key=C"));
 	}
 
