@@ -81,8 +81,8 @@ public static class Program
 				level = null;
 				Build();
 			}
-			held = touch;
 		}
+		held = touch;
 		return loaded + string.Join(" | ", GUI.drawn) + " | car " + car.transform.position + " | camera " + cam.transform.position
 			+ " fov " + cam.GetComponent<Camera>().fieldOfView + " | volume " + AudioListener.volume + " | timeScale " + Time.timeScale;
 	}
