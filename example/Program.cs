@@ -21,6 +21,7 @@ public static class Program
 	public static void Build()
 	{
 		Screen.width = 2048; Screen.height = 1536;
+		held = null; // a new scene starts with no finger down
 		Application.load = name => level = name;
 		car = new GameObject("Car");
 		car.AddComponent<CarController>();
