@@ -108,10 +108,6 @@ public class CarCamera : MonoBehaviour {
 			
 			float angle = Mathf.SmoothDampAngle(transform.eulerAngles.y, target.eulerAngles.y+backAngle, ref yVelocity, smooth);
 			
-			// Calculate the position that the camera will occupy - on a circle on the XZ plane, around the car.			
-			Vector3 wantedPos = target.position;		
-			wantedPos += Quaternion.Euler(Angle, angle, 0) * new Vector3(0, 0, -distance);
-			
 			transform.eulerAngles = new Vector3(Angle, angle, 0);
 			
 			// We will draw a line from the target point (which is just above the car)
